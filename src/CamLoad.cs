@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CamLoad : MonoBehaviour {
+    protected void Awake() {
+        InputProcessor.Off();
+    }
+}
