@@ -58,7 +58,7 @@ public class GM : MonoBehaviour
 		
 		if (_waitingForLoadScreen)
 		{
-			if (ScreenManager.CurrentScreen == GameScreen.Splash)
+			if (ScreenManager.CurrentScreen == GameScreen.Load)
 			{
 				_waitingForLoadScreen = false;
 				ScreenManager.SetScreen(GameScreen.Menu);
