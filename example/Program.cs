@@ -3,18 +3,7 @@
 using System;
 using UnityEngine;
 
-var gm = new GameObject("game_manager");
-gm.AddComponent<GM>();
-gm.AddComponent<AdService>();
-gm.AddComponent<PlayService>();
-gm.AddComponent<InputProcessor>();
-gm.AddComponent<SoundManager>();
-foreach (var sound in new[] { "punch", "die", "friend", "spawn", "popup", "blast", "music", "laser" })
-{
-    var child = new GameObject(sound);
-    child.AddComponent<AudioSource>();
-    child.transform.SetParent(gm.transform);
-}
+LoadScene.Build();
 
 for (int frame = 0; frame < 100 && ScreenManager.CurrentScreen != GameScreen.Menu; frame++)
 {
