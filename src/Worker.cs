@@ -16,9 +16,9 @@ public class Worker {
 
     public void Run()
     {
-        _jobs.ForEach(x => x.Run());
-        // Iterates over a copy so finished jobs can be removed mid-loop; each job's Complete runs
-        // before that job is removed.
+        // Both passes iterate over a copy, so a job may add jobs and finished jobs can be removed
+        // mid-loop; each job's Complete runs before that job is removed.
+        new List<Job>(_jobs).ForEach(x => x.Run());
         new List<Job>(_jobs).ForEach(x => 
             { if(x.IsDone)
 				    {
