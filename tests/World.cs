@@ -21,6 +21,7 @@ public abstract class World : IDisposable
         AndroidDevice.Language = "en";
         AndroidDevice.Online = true;
         GameState.IsRunning = false;
+        LayerManager.Init();
         CamTutorial.Mode = TutorialMode.Auto;
         Console.SetOut(Out);
         Host.Scenes["scene_load"] = () => { LoadScene.Build(); Cam<CamLoad>(); };
@@ -34,7 +35,7 @@ public abstract class World : IDisposable
     public void Dispose()
     {
         File.Delete(_prefs);
-        Assert.Empty(Host.Errors);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
 
     /// <summary>Starts the game from the load scene and waits until the menu takes input.</summary>
