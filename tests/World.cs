@@ -130,11 +130,11 @@ public abstract class World : IDisposable
         var enemy = Prefab<Enemy>("enemy", "enemy");
         enemy.AddComponent<Collider2D>();
         Obj("look", enemy).AddComponent<SpriteRenderer>();
-        Pool(enemy, 5);
+        Pool(enemy, 8);
         var friend = Prefab<Friend>("friend", "friend");
         friend.AddComponent<Collider2D>();
         friend.AddComponent<Animator>();
-        Pool(friend, 5);
+        Pool(friend, 8);
     }
 
     private static void Menu()
