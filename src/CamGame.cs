@@ -24,6 +24,7 @@ public class CamGame : MonoBehaviour {
     }
 
     protected void Start() {
+        GameState.IsRunning = false;
         GameSettings.RateSessionCount--;
 
         AdService.Instance.UpdateCount();

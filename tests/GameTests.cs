@@ -39,6 +39,7 @@ public class GameTests : World
     public void TheFadeInStartsPlayAndTheEmitterSpawnsEnemiesAndFriends()
     {
         Boot();
+        GameState.IsRunning = true;
         Open(GameScreen.Game, 0.3f);
         Assert.False(GameState.IsRunning);
         Assert.False(InputProcessor.IsEnabled);
