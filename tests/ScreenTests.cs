@@ -70,16 +70,19 @@ public class ScreenTests : World
         Assert.True(InputProcessor.IsEnabled);
     }
 
-    [Fact]
-    public void MoreBackAndTheBackKeyReturnToTheMenu()
+    [Theory]
+    [InlineData(GameScreen.More, "scene_menu")]
+    [InlineData(GameScreen.Tutorial, "scene_more")]
+    public void BackAndTheBackKeyLeaveMoreAndTheTutorialOpenedFromMore(GameScreen screen, string level)
     {
         Boot();
-        Open(GameScreen.More);
+        CamTutorial.Mode = TutorialMode.FromMore;
+        Open(screen);
         Tap("back");
-        Assert.Equal("scene_menu", Host.LoadedLevel);
-        Open(GameScreen.More);
+        Assert.Equal(level, Host.LoadedLevel);
+        Open(screen);
         Back();
-        Assert.Equal("scene_menu", Host.LoadedLevel);
+        Assert.Equal(level, Host.LoadedLevel);
     }
 
     [Fact]
@@ -118,19 +121,6 @@ public class ScreenTests : World
         Assert.Equal("scene_tutorial", Host.LoadedLevel);
         Tap("play");
         Assert.Equal("scene_game", Host.LoadedLevel);
-    }
-
-    [Fact]
-    public void TutorialFromMoreReturnsToMoreByBackAndTheBackKey()
-    {
-        Boot();
-        CamTutorial.Mode = TutorialMode.FromMore;
-        Open(GameScreen.Tutorial);
-        Tap("back");
-        Assert.Equal("scene_more", Host.LoadedLevel);
-        Open(GameScreen.Tutorial);
-        Back();
-        Assert.Equal("scene_more", Host.LoadedLevel);
     }
 
     [Fact]
