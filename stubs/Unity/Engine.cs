@@ -181,7 +181,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static readonly List<Exception> Errors = new List<Exception>();
         public static string LoadedLevel { get; private set; }
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
 
         /// <summary>Takes a built object out of the scene, as a prefab asset that only Instantiate copies.</summary>
         public static GameObject Prefab(GameObject go)
@@ -222,8 +222,9 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = seconds * Time.timeScale;
-            foreach (var g in Objects.Where(g => !g.live).ToList()) g.live = true;
-            foreach (var g in Objects.Where(g => g.transform.parent == null).ToList()) Sync(g);
+            var loaded = Objects.Where(g => !g.live).ToList();
+            foreach (var g in loaded) g.live = true;
+            foreach (var g in loaded) Sync(g);
             List<MonoBehaviour> fresh;
             while ((fresh = Running().Where(b => !b.started).ToList()).Count > 0)
                 foreach (var b in fresh) { b.started = true; Send(b, "Start"); }
