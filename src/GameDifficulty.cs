@@ -2,7 +2,7 @@ using System;
 
 public class GameDifficulty {
 
-    private static object _owner;
+    private static object _owner = new object();
     private static float _factorChange;
     private static float _factor;
     private static GameEventObject<ScoreData> _scoreEvent;
@@ -13,7 +13,6 @@ public class GameDifficulty {
     }
 
     private static void Init() {
-        _owner = new object();
         _factorChange = 0;
         _factor = 1.5f;
         _scoreAction = (x) => {

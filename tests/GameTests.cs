@@ -142,6 +142,7 @@ public class GameTests : World
     {
         Score.Init();
         GameDifficulty.Reset();
+        GameDifficulty.Reset();
         float[] targets = { 1.5f, 1.6f, 1.7f, 1.8f, 2.0f, 3.0f, 3.0f };
         int[] scores = { 24, 49, 99, 149, 249, 499, 700 };
         for (int step = 0; step < scores.Length; step++)
