@@ -56,10 +56,13 @@ public class ScreenshotMaker : MonoBehaviour {
      protected void LateUpdate()
      {
          // rt is recreated here after each capture destroys it, because Unity's null check is true
-         // for destroyed objects.
+         // for destroyed objects; screenShot is kept for every capture.
          if (rt == null)
          {
              rt = new RenderTexture(resWidth, resHeight, 24);
+         }
+         if (screenShot == null)
+         {
              screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);
          }
 
