@@ -29,7 +29,7 @@ public class ScreenshotMaker : MonoBehaviour {
      /// </summary>
      public static string ScreenShotName(int width, int height)
      {
-         return string.Format("{0}/screen_{1}x{2}_{3}.png",
+         return string.Format("{0}/screen_{1}x{2}_{3}.jpg",
                               path, 
                               width, height, 
                               DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
