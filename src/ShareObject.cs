@@ -65,6 +65,9 @@ public class ShareObject : MonoBehaviour
 			GameSettings.ShareImage = screenShot.EncodeToPNG();
 			
 			GameObject.Destroy(screenShot);
+			_cam.targetTexture = null;
+			RenderTexture.active = null;
+			GameObject.Destroy(rt);
 
 			_cam.gameObject.SetActive(false);
 			  
