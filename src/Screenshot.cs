@@ -80,6 +80,9 @@ public class Screenshot : MonoBehaviour
 			GameSettings.Screenshoot = screenShot.EncodeToPNG();
 			
 			GameObject.Destroy(screenShot);
+			_cam.targetTexture = null;
+			RenderTexture.active = null;
+			GameObject.Destroy(rt);
 
 			_cam.gameObject.SetActive(false);
 			  
