@@ -103,6 +103,8 @@ public class GM : MonoBehaviour
 	
 	private void InitGamePlugin()
 	{
+		Clear();
+		
 		_languageHelperClass = new AndroidJavaClass(Product.PluginId + ".LanguageHelper");
 		_rateHelperClass = new AndroidJavaClass(Product.PluginId + ".RateHelper");
 		_shareHelperClass = new AndroidJavaClass(Product.PluginId + ".ShareHelper");
