@@ -61,7 +61,7 @@ public class Emitter : MonoBehaviour {
             });
             Vector3 newPos;
             while (true) {
-                newPos = new Vector3(UnityEngine.Random.Range(-3f, 3f), base.transform.position.y, base.transform.position.z);
+                newPos = new Vector3(UnityEngine.Random.Range(-3f, 3f), transform.position.y, transform.position.z);
                 if (CheckPosition("enemy", newPos)) {
                     break;
                 }
@@ -76,7 +76,7 @@ public class Emitter : MonoBehaviour {
             });
             Vector3 newPos;
             while (true) {
-                newPos = new Vector3(UnityEngine.Random.Range(-3f, 3f), base.transform.position.y, base.transform.position.z);
+                newPos = new Vector3(UnityEngine.Random.Range(-3f, 3f), transform.position.y, transform.position.z);
                 if (CheckPosition("friend", newPos)) {
                     break;
                 }
