@@ -49,7 +49,7 @@ public class Pool : MonoBehaviour{
 
          for (int i = 0; i < size; i++)
          {
-             var g = Instantiate(pooledGameObject) as GameObject;
+             var g = Instantiate(pooledGameObject);
              g.transform.parent = transform;
              // Every copy starts in the freed state, parented under the pool.
              _onFree(g);
