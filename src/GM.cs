@@ -173,44 +173,36 @@ public class GM : MonoBehaviour
 	{
 		GameLang l = Product.EditorModeLanguage;
 		
-		string gameLangCode = string.Empty;
+		string gameLangCode = _languageHelperClass.CallStatic<string>("getLanguage", new object[] { });
 		
-		bool gameLangCodeReaded = false;
-		
-		gameLangCode = _languageHelperClass.CallStatic<string>("getLanguage", new object[] { });
-		gameLangCodeReaded = true;
-		
-		if (gameLangCodeReaded)
+		switch (gameLangCode)
 		{
-			switch (gameLangCode)
-			{
-				case "kk":
-				case "be":
-				case "uk":
-				case "ru":
-					l = GameLang.ru;
-					break;
+			case "kk":
+			case "be":
+			case "uk":
+			case "ru":
+				l = GameLang.ru;
+				break;
+			
+			case "ja":
+				l = GameLang.ja;
+				break;
 				
-				case "ja":
-					l = GameLang.ja;
-					break;
-					
-				case "ko":
-					l = GameLang.ko;
-					break;
-					
-				case "de":
-					l = GameLang.de;
-					break;
-					
-				case "en":
-					l = GameLang.en;
-					break;
+			case "ko":
+				l = GameLang.ko;
+				break;
 				
-				default:
-					l = GameLang.en;
-					break;
-			}
+			case "de":
+				l = GameLang.de;
+				break;
+				
+			case "en":
+				l = GameLang.en;
+				break;
+			
+			default:
+				l = GameLang.en;
+				break;
 		}
 
 		if (Product.IsDebug)
