@@ -36,10 +36,10 @@ public class CamResult : MonoBehaviour {
                 ShowRatePopUp();
             }
             else if (AdService.Instance.LoadedAndCanShow) {
-                Action rateAction = () => {
+                Action onAdClosed = () => {
                     InputProcessor.On();
                 };
-                if (!AdService.Instance.ShowAd(rateAction)) {
+                if (!AdService.Instance.ShowAd(onAdClosed)) {
                     InputProcessor.On();
                 }
             }
