@@ -178,8 +178,8 @@ public class InputProcessor : MonoBehaviour {
                 // Converts screen pixels to world space and keeps x and y for the 2D overlap test.
                 // Only colliders on the active layer can be hit, so while the popup layer is
                 // active only popup buttons respond.
-                var rly = Camera.main.ScreenToWorldPoint(pos);
-                var p = new Vector2(rly.x, rly.y);
+                var worldPoint = Camera.main.ScreenToWorldPoint(pos);
+                var p = new Vector2(worldPoint.x, worldPoint.y);
                 int layerMask = LayerManager.ActiveLayerValue;
                 var col = Physics2D.OverlapPoint(p, layerMask);
                 // A Collider2D reads as false when nothing lies under the point, so taps on empty
@@ -196,8 +196,8 @@ public class InputProcessor : MonoBehaviour {
                 switch(LayerManager.ActiveLayer)
                 {
                     case GameLayer.UI:
-                        var rly2 = Camera.main.ScreenToWorldPoint(pos);
-                        var p2 = new Vector2(rly2.x, rly2.y);
+                        var worldPoint2 = Camera.main.ScreenToWorldPoint(pos);
+                        var p2 = new Vector2(worldPoint2.x, worldPoint2.y);
                         int layerMask2 = LayerManager.ActiveLayerValue;
                         var col2 = Physics2D.OverlapPoint(p2, layerMask2);
                         if (col2)
