@@ -89,7 +89,7 @@ public class Enemy : MonoBehaviour, IPoolable {
             SoundManager.PlayPunch();
             _isAlive = false;
             GamePool.Explosion.ReleaseObject((x) => {
-                x.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
+                x.transform.position = transform.position;
                 x.GetComponent<Explosion>().SetColorSet(_colorSet.Id);
             });
             Player.SetColorSet(_colorSet.Id);
