@@ -228,11 +228,11 @@ public class GM : MonoBehaviour
 	{
 		try
 		{
-			string l = "http://play.google.com/store/apps/details?id=" + Product.AppId;
-			string t = string.Format(Strings.Get(StringValues.share_game_text), l); 
-			string c = Strings.Get(StringValues.title);
+			string link = "http://play.google.com/store/apps/details?id=" + Product.AppId;
+			string text = string.Format(Strings.Get(StringValues.share_game_text), link); 
+			string title = Strings.Get(StringValues.title);
 			
-			_shareHelperClass.CallStatic("share", new object[] { GameSettings.ShareImage, t, c, GameSettings.ShareImage.Length });
+			_shareHelperClass.CallStatic("share", new object[] { GameSettings.ShareImage, text, title, GameSettings.ShareImage.Length });
 		}
 		catch
 		{
@@ -243,11 +243,11 @@ public class GM : MonoBehaviour
 	{
 		try
 		{
-			string l = "http://play.google.com/store/apps/details?id=" + Product.AppId;
-			string t = string.Format(Strings.Get(StringValues.share_score_text), l); 
-			string c = Strings.Get(StringValues.title);
+			string link = "http://play.google.com/store/apps/details?id=" + Product.AppId;
+			string text = string.Format(Strings.Get(StringValues.share_score_text), link); 
+			string title = Strings.Get(StringValues.title);
 			
-			_shareHelperClass.CallStatic("share", new object[] { GameSettings.Screenshoot, t, c, GameSettings.Screenshoot.Length });
+			_shareHelperClass.CallStatic("share", new object[] { GameSettings.Screenshoot, text, title, GameSettings.Screenshoot.Length });
 		}
 		catch
 		{
